@@ -57,23 +57,19 @@ public class cxmlmanTests
     }
 
     [Fact]
-    public void NodesInFile_AreDeletedAndSaved()
+    public void NodesInFile_AreDeletedAndSaved_NestedMatchesLeaveOuterRemoval()
     {
-        string sFileName = File_Write("<r><a/><b/><a/></r>");
+        string sFileName = File_Write("<r><a><a/></a><b/><a/></r>");
         cxmlman.XML_NodesByXPathInFile_Delete("//a", sFileName);
         Assert.Equal("<r><b /></r>", File_Read(sFileName));
     }
 
     [Fact]
-    public void Delete_MissingFileStaysMissing_NestedMatchesLeaveOuterRemoval()
+    public void Delete_MissingFile_CreatesNothing()
     {
         string sMissing = Path.Combine(sFolder, "missing.xml");
         cxmlman.XML_NodesByXPathInFile_Delete("//a", sMissing);
         Assert.False(File.Exists(sMissing));
-
-        string sFileName = File_Write("<r><a><a/></a><b/></r>");
-        cxmlman.XML_NodesByXPathInFile_Delete("//a", sFileName);
-        Assert.Equal("<r><b /></r>", File_Read(sFileName));
     }
 
     [Fact]
