@@ -34,9 +34,8 @@ namespace dorledor
                     }
                 }
             }
-            catch (System.Exception Exc)
+            catch
             {
-                string ss = Exc.Message;
             }
 
             return nvcAttributesNamesValues;
