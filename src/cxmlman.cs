@@ -123,7 +123,7 @@ namespace dorledor
                     xw.WriteStartDocument();
                 // An empty or all-blank name writes no element; a null name throws, which the
                 // catch below turns into a closed writer.
-                if (sFirstNodeName.ToString().Trim() != "")
+                if (sFirstNodeName.Trim() != "")
                 {
                     xw.WriteStartElement(sFirstNodeName);
                     // Writing the full end element gives an explicit closing tag rather than a
